@@ -192,7 +192,7 @@ public class DetectiveAI : IDetectives
         // An unplaced detective first chooses a start position instead of moving.
         if (Detective.IsDefault(detectives[lastIndex])) // The detective's position can't be 0
         {
-            lastMove = new Move(StartingPosition(lastIndex, 0, gameGraph.Nodes.Count));
+            lastMove = new Move(StartingPosition(lastIndex, 1, gameGraph.Nodes.Count + 1));
             return lastMove;
         }
 

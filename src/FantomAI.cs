@@ -95,9 +95,9 @@ public class FantomAI : IFantom
     {
         if (turnCounter == 1)
         {
-            // The integer overload excludes its upper bound, so this yields an index from 0 to
-            // Count-1.
-            int randomNode = Random.Range(0, gameGraph.Nodes.Count);
+            // The integer overload excludes its upper bound, so this yields a stop ID from 1 to
+            // Count.
+            int randomNode = Random.Range(1, gameGraph.Nodes.Count + 1);
             return new Move(randomNode);
         }
         

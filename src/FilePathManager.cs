@@ -9,6 +9,6 @@ public class FilePathManager
         {
             return Application.streamingAssetsPath; // Only works in editor
         }
-        return Application.dataPath + @"\StreamingAssets";
+        return Application.dataPath + "/StreamingAssets";
     }
 }

@@ -96,7 +96,7 @@ public class GameLogicScript : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        Config config = Config.LoadConfigOrBasic(FilePathManager.GetPath() + @"\Config\config.json");
+        Config config = Config.LoadConfigOrBasic(FilePathManager.GetPath() + "/Config/config.json");
 
         GameGraph.LoadConfig(config.graph);
         LoadConfig(config.game);
@@ -328,6 +328,13 @@ public class GameLogicScript : MonoBehaviour
     /// </summary>
     private async Task<Move> ChooseRandomMoveForAI()
     {
+        // An unplaced player has no stop to move from: it starts on a random free stop.
+        if (CurrentPosition == invalidPosition)
+        {
+            List<int> freeStops = GameGraph.Nodes.Select(node => node.ID).Where(id => !GetDetectivesHash().Contains(id)).ToList();
+            return new Move(freeStops[UnityEngine.Random.Range(0, freeStops.Count)]);
+        }
+
         var currNode = GameGraph.GetNodeByID(CurrentPosition);
         // Only transports with tokens left and offered at this node are candidates.
         var possibleTransports = await Task.Run(() => CurrentTransport
@@ -528,6 +535,8 @@ public class GameLogicScript : MonoBehaviour
         if (CurrentPosition == invalidPosition)
             if (taken is null || (taken != null && !taken.Contains(move.NewPosition)))
                 return true;
+            else
+                return false;
 
         GameNodeScript currNode = GameGraph.GetNodeByID(from);
 

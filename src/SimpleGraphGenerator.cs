@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Config;
+using static Config;
 using UnityEngine;
 
 /// <summary>

@@ -1,0 +1,6 @@
+/// <summary>
+/// A player of the fantom's side.
+/// </summary>
+public interface IFantom : IPlayerBase
+{
+}

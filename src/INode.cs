@@ -1,0 +1,6 @@
+/// <summary>
+/// A stop of a map.
+/// </summary>
+public interface INode
+{
+}

@@ -1,0 +1,10 @@
+// Stands in for the Unity engine: marks a private field that the engine serializes and copies.
+using System;
+
+namespace UnityEngine
+{
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stands in for the Unity engine: a blank, named sprite.
+namespace UnityEngine
+{
+    public class Sprite : Object
+    {
+    }
+}

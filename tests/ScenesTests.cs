@@ -1,0 +1,155 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>
+/// The jobs of the three scenes, played through the start's console and the stand-in's frames.
+/// </summary>
+public class ScenesTests
+{
+    private static string TurnText => Play.Text("Turn");
+
+    private static List<int> Highlighted(GameGraphScript graph)
+    {
+        return Play.Look().Split('\n').Where(line => line.EndsWith(" highlighted"))
+            .Select(line => int.Parse(line.Split(' ')[1])).OrderBy(id => id).ToList();
+    }
+
+    /// <summary>
+    /// A human places the five detectives on stops 1 to 5 and the computer fantom moves.
+    /// </summary>
+    private static GameGraphScript PlaceHumanDetectives(Config config)
+    {
+        GameGraphScript graph = Play.Game(config, detectives: 1);
+        for (int id = 1; id <= 5; id++)
+        {
+            Play.Until(() => TurnText.EndsWith($"Detektiv {id}"));
+            Play.Do($"click {id}");
+        }
+        Play.Until(() => TurnText == "Kolo: 1\nHraje: Detektiv 1");
+        return graph;
+    }
+
+    [Fact]
+    public void MenuChoicesSetThePlayersAndPlayOpensTheGame()
+    {
+        Play.Game(Play.Fast(), fantom: 1, detectives: 0);
+
+        Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        // Computer detectives take their places, then the game waits for the human fantom.
+        Play.Until(() => TurnText == "Kolo: 1, Fantom se ukáže\nHraje: Fantom" || TurnText == "Kolo: 1\nHraje: Fantom");
+        Play.Frames(30);
+        Assert.EndsWith("Hraje: Fantom", TurnText);
+        Assert.Equal(5, Object.FindObjectsOfType<GameNodeScript>().Select(stop => stop.Position).Intersect(
+            Enumerable.Range(1, 5).Select(i => Play.Figure($"{i}"))).Count());
+    }
+
+    [Fact]
+    public void AGeneratedMapNumbersItsStopsAndLinksThemBothWaysWithCabEverywhere()
+    {
+        GameGraphScript graph = Play.Game(Play.Fast(), detectives: 1);
+
+        Assert.Equal(Enumerable.Range(1, graph.Nodes.Count), graph.Nodes.Select(stop => stop.ID));
+        Assert.All(graph.Nodes, stop => Assert.Contains(Transport.Cab, stop.Transports));
+        int links = 0;
+        foreach (GameNodeScript stop in graph.Nodes)
+        {
+            foreach (Transport tr in stop.Transports)
+            {
+                Assert.All(stop.AllConnectedToTransport(tr), other => Assert.True(other.ConnectedTo(tr, stop.ID)));
+                links += stop.ConnectedCount(tr);
+            }
+        }
+        Assert.True(links > 0);
+        Assert.Equal(links / 2, Play.Look().Split('\n').Count(line => line.StartsWith("link ")));
+    }
+
+    [Fact]
+    public void ASavedMapLoadsBackWithTheSameStopsAndLinks()
+    {
+        GameGraphScript graph = Play.Game(Play.Fast(), detectives: 1);
+        string saved = NodeConverter.ListToJson(graph.Nodes);
+        string[] before = Play.Look().Split('\n').Where(line => line.StartsWith("stop ") || line.StartsWith("link ")).Order().ToArray();
+
+        Play.Game(Play.Fast(), detectives: 1, savedMap: saved);
+
+        string[] after = Play.Look().Split('\n').Where(line => line.StartsWith("stop ") || line.StartsWith("link ")).Order().ToArray();
+        Assert.Equal(before, after);
+    }
+
+    [Fact]
+    public void AComputerGameEndsWithTheWinnerTheStatsAndTheLog()
+    {
+        string stats = Play.Assets + "/Stats/stats.json";
+        File.Delete(stats);
+        string[] logs = Directory.GetFiles(Play.Assets + "/Logs");
+
+        Config config = Play.Fast();
+        config.game.log = true;
+        Play.Game(config);
+        Play.Until(Play.GameOver);
+
+        Assert.Contains("button Konec", Play.Look());
+        StatsTracker.Pairing pairing = JsonUtility.FromJson<StatsTracker.Stats>(File.ReadAllText(stats)).pairings.Single();
+        Assert.Equal(("FantomAI", "DetectiveAI", 1), (pairing.fantom, pairing.detectives, pairing.games));
+        Assert.Equal(Play.Text("Winner") == "Fantom vyhrál!" ? 1 : 0, pairing.fantomWins);
+        string log = File.ReadAllText(Directory.GetFiles(Play.Assets + "/Logs").Except(logs).Single());
+        Assert.Contains("Turn 1: Fantom moved 0->", log);
+        Assert.Contains("Game over", log);
+    }
+
+    [Fact]
+    public void AHumanDetectiveMovesByClicksAndAStopItCannotReachIsRefused()
+    {
+        GameGraphScript graph = Play.Game(Play.Fast(), detectives: 1);
+        Play.Do("click 7");
+        Play.Until(() => TurnText.EndsWith("Detektiv 2"));
+        Play.Frames(2);
+        Assert.Equal(graph.GetNodeByID(7).Position, Play.Figure("1"));
+
+        // A stop another detective holds is refused, for a start as for a move.
+        Play.Do("click 7");
+        Play.Frames(5);
+        Assert.EndsWith("Detektiv 2", TurnText);
+        Assert.Equal(new Vector3(-50, -50, 0), Play.Figure("2"));
+        for (int id = 1; id <= 4; id++)
+        {
+            Play.Do($"click {id}");
+            Play.Until(() => TurnText.EndsWith(id == 4 ? "Fantom" : $"Detektiv {id + 2}"));
+        }
+        Play.Until(() => TurnText == "Kolo: 1\nHraje: Detektiv 1");
+
+        HashSet<int> held = new() { 7, 1, 2, 3, 4 };
+        GameNodeScript from = graph.GetNodeByID(7);
+        int unreachable = graph.Nodes.First(stop => !held.Contains(stop.ID) && !from.ConnectedTo(Transport.Cab, stop.ID)).ID;
+        Play.Do($"click {unreachable}");
+        Play.Frames(5);
+        Assert.EndsWith("Detektiv 1", TurnText);
+        Assert.Equal(from.Position, Play.Figure("1"));
+
+        GameNodeScript reachable = from.AllConnectedToTransport(Transport.Cab).First(stop => !held.Contains(stop.ID));
+        Play.Do($"click {reachable.ID}");
+        Play.Until(() => !TurnText.EndsWith("Detektiv 1"));
+        Play.Frames(2);
+        Assert.Equal(reachable.Position, Play.Figure("1"));
+        Assert.Contains("Detektiv 1: Drožka 8,", Play.Text("Tokens"));
+    }
+
+    [Fact]
+    public void ATransportButtonHighlightsTheStopsThatTransportReaches()
+    {
+        GameGraphScript graph = PlaceHumanDetectives(Play.Fast());
+        GameNodeScript from = graph.GetNodeByID(1);
+
+        Assert.Equal(from.AllConnectedToTransport(Transport.Cab).Select(stop => stop.ID).Order(), Highlighted(graph));
+        Play.Do("press Taxi");
+        Assert.Equal(from.AllConnectedToTransport(Transport.Taxi).Select(stop => stop.ID).Order(), Highlighted(graph));
+        Play.Do("press Tramvaj");
+        Assert.Equal(from.AllConnectedToTransport(Transport.Tram).Select(stop => stop.ID).Order(), Highlighted(graph));
+    }
+}
