@@ -229,8 +229,8 @@ public class GameLogicScript : MonoBehaviour
 
     private HashSet<int> GetDetectivesHash()
     {
-        // The cache is rebuilt whenever any token update has happened, which after the first move
-        // is every call, since the flag is never reset here.
+        // Every move drops the cache; it is also rebuilt whenever any token update has happened,
+        // which after the first ticket spent is every call, since the flag is never reset here.
         if (detectivesHashBackingField == null || TokensWereUpdated)
         {
             detectivesHashBackingField = new HashSet<int>(DetectivesPosition);
@@ -426,6 +426,7 @@ public class GameLogicScript : MonoBehaviour
     private void UpdatePosition(Move move)
     {
         CurrentPosition = move.NewPosition;
+        detectivesHashBackingField = null;
     }
 
     private void UpdateOpponentPositions(IPlayerBase player, Move move)

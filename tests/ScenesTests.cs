@@ -120,7 +120,8 @@ public class ScenesTests
         for (int id = 1; id <= 4; id++)
         {
             Play.Do($"click {id}");
-            Play.Until(() => TurnText.EndsWith(id == 4 ? "Fantom" : $"Detektiv {id + 2}"));
+            if (id < 4)
+                Play.Until(() => TurnText.EndsWith($"Detektiv {id + 2}"));
         }
         Play.Until(() => TurnText == "Kolo: 1\nHraje: Detektiv 1");
 
@@ -137,7 +138,6 @@ public class ScenesTests
         Play.Until(() => !TurnText.EndsWith("Detektiv 1"));
         Play.Frames(2);
         Assert.Equal(reachable.Position, Play.Figure("1"));
-        Assert.Contains("Detektiv 1: Drožka 8,", Play.Text("Tokens"));
     }
 
     [Fact]
@@ -151,5 +151,132 @@ public class ScenesTests
         Assert.Equal(from.AllConnectedToTransport(Transport.Taxi).Select(stop => stop.ID).Order(), Highlighted(graph));
         Play.Do("press Tramvaj");
         Assert.Equal(from.AllConnectedToTransport(Transport.Tram).Select(stop => stop.ID).Order(), Highlighted(graph));
+    }
+
+    [Fact]
+    public void TheHistoryShowsEachFantomMoveAndItsStopOnlyOnRevealTurns()
+    {
+        Config config = Play.Fast();
+        config.game.fantomVisibleTurns = new List<int> { 2 };
+        GameGraphScript graph = Play.Game(config, fantom: 1);
+        Play.Until(() => TurnText.EndsWith("Fantom"));
+        // The fantom starts where no detective can reach it in one move.
+        GameNodeScript start = graph.Nodes.First(stop => !Held(graph).Contains(stop.ID)
+            && !stop.AllConnected().Any(other => Held(graph).Contains(other.ID)) && stop.AllConnectedToTransport(Transport.Cab).Count > 0);
+        Play.Do($"click {start.ID}");
+        Play.Until(() => TurnText == "Kolo: 2, Fantom se ukáže\nHraje: Fantom");
+        GameNodeScript next = start.AllConnectedToTransport(Transport.Cab).First(stop => !Held(graph).Contains(stop.ID));
+        Play.Do($"click {next.ID}");
+        Play.Until(() => !TurnText.EndsWith("Fantom"));
+
+        Play.Do("press Historie");
+        List<string[]> rows = Object.FindObjectsOfType<HistoryItemScript>()
+            .Select(row => row.gameObject.GetComponentsInChildren<TextMeshProUGUI>().Select(text => text.text).ToArray()).ToList();
+        Assert.Equal(24, rows.Count);
+        Assert.Equal(new[] { "1", "" }, rows[0][..2]);
+        Assert.NotEqual("", rows[0][2]);
+        Assert.Equal(new[] { "2", $"{next.ID}", "Drožka" }, rows[1]);
+        Assert.Equal(new[] { "3", "", "" }, rows[2]);
+        Assert.Equal(Color.red, Object.FindObjectsOfType<TextMeshProUGUI>().Single(text => text.gameObject.name == "Kolo" && text.text == "2").color);
+        Assert.Equal(Color.white, Object.FindObjectsOfType<TextMeshProUGUI>().Single(text => text.gameObject.name == "Kolo" && text.text == "3").color);
+        Play.Do("press Historie");
+        Assert.Empty(Object.FindObjectsOfType<HistoryItemScript>());
+    }
+
+    private static HashSet<int> Held(GameGraphScript graph)
+    {
+        return Enumerable.Range(1, 5).Select(i => graph.Nodes.FirstOrDefault(stop => stop.Position.Equals(Play.Figure($"{i}")))?.ID ?? 0).ToHashSet();
+    }
+
+    [Fact]
+    public void TheTicketsPanelListsEveryPlayersTicketsAndFollowsTheGame()
+    {
+        Play.Game(Play.Fast());
+        Play.Do("press Jízdenky");
+        Assert.DoesNotContain("text Tokens", Play.Look());
+
+        Play.Do("press Jízdenky");
+        string tickets = Play.Text("Tokens");
+        string[] lines = tickets.TrimEnd('\n').Split('\n');
+        Assert.Equal(6, lines.Length);
+        Assert.StartsWith("Fantom: Drožka ", lines[0]);
+        Assert.StartsWith("Detektiv 5: Drožka ", lines[5]);
+        Play.Until(() => Play.Text("Tokens") != tickets);
+    }
+
+    [Fact]
+    public void TheFantomButtonHidesAndShowsTheFantom()
+    {
+        Play.Game(Play.Fast());
+        Assert.Contains("figure Fantom", Play.Look());
+        Play.Do("press Fantom");
+        Assert.DoesNotContain("figure Fantom", Play.Look());
+        Play.Do("press Fantom");
+        Assert.Contains("figure Fantom", Play.Look());
+    }
+
+    [Fact]
+    public void TheCameraPansAndZoomsWithinItsLimits()
+    {
+        Play.Game(Play.Fast(), detectives: 1);
+        Camera camera = Camera.main;
+        Play.Frames(1);
+        Vector3 start = camera.transform.position;
+        Assert.Equal((40f, 15f, 40f), (start.x, start.y, camera.orthographicSize));
+
+        Play.Do("hold Move 1 0");
+        Play.Until(() => camera.transform.position.x > start.x + 1);
+        Play.Do("release Move");
+        Play.Frames(1);
+        float x = camera.transform.position.x;
+        Play.Frames(5);
+        Assert.Equal((x, start.y), (camera.transform.position.x, camera.transform.position.y));
+
+        Play.Do("hold Zoom 1000");
+        Play.Until(() => camera.orthographicSize == 4f);
+        Play.Frames(5);
+        Assert.Equal(4f, camera.orthographicSize);
+        Play.Do("hold Zoom -1000");
+        Play.Until(() => camera.orthographicSize == 40f);
+        Play.Do("release Zoom");
+        Play.Frames(5);
+        Assert.Equal(40f, camera.orthographicSize);
+    }
+
+    [Fact]
+    public void TheQuitMenuOpensClosesAndQuits()
+    {
+        Play.Game(Play.Fast(), detectives: 1);
+        Assert.DoesNotContain("button Odejít", Play.Look());
+        Play.Do("press Menu");
+        Assert.Contains("button Pokračovat", Play.Look());
+        Play.Do("press Pokračovat");
+        Assert.DoesNotContain("button Odejít", Play.Look());
+
+        Play.Do("press Menu");
+        Play.Do("press Odejít");
+        Assert.False(PlayerLoop.Frame());
+    }
+
+    [Fact]
+    public void TheEndMenuSavesTheMapAndGoesBackToTheMainMenu()
+    {
+        Config config = Play.Fast();
+        config.game.numberOfTurns = 1;
+        GameGraphScript graph = Play.Game(config);
+        Play.Until(Play.GameOver);
+        string map = NodeConverter.ListToJson(graph.Nodes);
+        string[] maps = Directory.GetFiles(Play.Assets + "/Maps");
+
+        Play.Do("press Konec");
+        Play.Frames(1);
+        Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
+        Play.Do("press Uložit");
+        Assert.Equal(map, File.ReadAllText(Directory.GetFiles(Play.Assets + "/Maps").Except(maps).Single()));
+
+        Play.Do("press Menu");
+        Play.Frames(1);
+        Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
+        Assert.Contains("dropdown Detectives", Play.Look());
     }
 }

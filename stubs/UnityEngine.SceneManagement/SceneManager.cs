@@ -21,6 +21,7 @@ namespace UnityEngine.SceneManagement
             scenes = builders;
             PlayerLoop.objects.Clear();
             PlayerLoop.coroutines.Clear();
+            InputSystem.InputSystem.enabledActions.Clear();
             PlayerLoop.context = new PlayerLoop.MainThreadContext();
             Application.quitting = false;
             pending = 0;
