@@ -14,6 +14,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.UI;
+using Debug = UnityEngine.Debug;
 using Object = UnityEngine.Object;
 
 public static class Program
@@ -42,10 +43,10 @@ public static class Program
                 if (lines.TryTake(out string line))
                 {
                     string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-                    if (words.Length == 2 && words[0] == "wait")
-                        waitUntil = clock.Elapsed.TotalSeconds + Number(words[1]);
+                    if (words is ["wait", string text] && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                        waitUntil = clock.Elapsed.TotalSeconds + seconds;
                     else
-                        Console.Write(Execute(line));
+                        Console.Write(ExecuteLogged(line));
                 }
                 else if (lines.IsCompleted)
                 {
@@ -87,10 +88,26 @@ public static class Program
                     return "";
             }
         }
-        catch (FormatException)
+        catch (Exception e) when (e is FormatException or OverflowException)
         {
         }
         return $"not possible now: {line}\n";
+    }
+
+    /// <summary>
+    /// An exception in what a command sets off is logged and the game goes on, as in the engine.
+    /// </summary>
+    private static string ExecuteLogged(string line)
+    {
+        try
+        {
+            return Execute(line);
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+            return "";
+        }
     }
 
     /// <summary>

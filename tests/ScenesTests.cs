@@ -14,7 +14,7 @@ public class ScenesTests
 {
     private static string TurnText => Play.Text("Turn");
 
-    private static List<int> Highlighted(GameGraphScript graph)
+    private static List<int> Highlighted()
     {
         return Play.Look().Split('\n').Where(line => line.EndsWith(" highlighted"))
             .Select(line => int.Parse(line.Split(' ')[1])).OrderBy(id => id).ToList();
@@ -135,7 +135,7 @@ public class ScenesTests
 
         GameNodeScript reachable = from.AllConnectedToTransport(Transport.Cab).First(stop => !held.Contains(stop.ID));
         Play.Do($"click {reachable.ID}");
-        Play.Until(() => !TurnText.EndsWith("Detektiv 1"));
+        Play.Until(() => !TurnText.EndsWith("Detektiv 1") || Play.GameOver());
         Play.Frames(2);
         Assert.Equal(reachable.Position, Play.Figure("1"));
     }
@@ -146,11 +146,11 @@ public class ScenesTests
         GameGraphScript graph = PlaceHumanDetectives(Play.Fast());
         GameNodeScript from = graph.GetNodeByID(1);
 
-        Assert.Equal(from.AllConnectedToTransport(Transport.Cab).Select(stop => stop.ID).Order(), Highlighted(graph));
+        Assert.Equal(from.AllConnectedToTransport(Transport.Cab).Select(stop => stop.ID).Order(), Highlighted());
         Play.Do("press Taxi");
-        Assert.Equal(from.AllConnectedToTransport(Transport.Taxi).Select(stop => stop.ID).Order(), Highlighted(graph));
+        Assert.Equal(from.AllConnectedToTransport(Transport.Taxi).Select(stop => stop.ID).Order(), Highlighted());
         Play.Do("press Tramvaj");
-        Assert.Equal(from.AllConnectedToTransport(Transport.Tram).Select(stop => stop.ID).Order(), Highlighted(graph));
+        Assert.Equal(from.AllConnectedToTransport(Transport.Tram).Select(stop => stop.ID).Order(), Highlighted());
     }
 
     [Fact]
