@@ -331,7 +331,7 @@ public class GameLogicScript : MonoBehaviour
         // An unplaced player has no stop to move from: it starts on a random free stop.
         if (CurrentPosition == invalidPosition)
         {
-            List<int> freeStops = GameGraph.Nodes.Select(node => node.ID).Where(id => !GetDetectivesHash().Contains(id)).ToList();
+            List<int> freeStops = GameGraph.Nodes.Select(node => node.ID).Except(GetDetectivesHash()).ToList();
             return new Move(freeStops[UnityEngine.Random.Range(0, freeStops.Count)]);
         }
 
