@@ -36,8 +36,8 @@ public class FirstMovesTests
     {
         GameGraphScript graph = Play.Game(Play.Fast(), fantom: 1);
         Play.Until(() => Play.Text("Turn").EndsWith("Fantom"));
-        List<int> held = Enumerable.Range(1, 5).Select(i => graph.Nodes.Single(stop => stop.Position.Equals(Play.Figure($"{i}"))).ID).ToList();
-        Play.Do($"click {held[0]}");
+        HashSet<int> held = Play.Held(graph);
+        Play.Do($"click {held.First()}");
         Play.Frames(10);
         Assert.False(Play.GameOver());
         Assert.EndsWith("Fantom", Play.Text("Turn"));

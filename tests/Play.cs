@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -53,6 +54,14 @@ public static class Play
     {
         return Object.FindObjectsOfType<TextMeshPro>()
             .Single(text => text.text == label && text.transform.parent.GetComponent<GameNodeScript>() == null).transform.position;
+    }
+
+    /// <summary>
+    /// The stops of detectives 1 to 5, 0 for one not yet placed.
+    /// </summary>
+    public static HashSet<int> Held(GameGraphScript graph)
+    {
+        return Enumerable.Range(1, 5).Select(i => graph.Nodes.FirstOrDefault(stop => stop.Position.Equals(Figure($"{i}")))?.ID ?? 0).ToHashSet();
     }
 
     public static void Do(string command)

@@ -161,11 +161,13 @@ public class ScenesTests
         GameGraphScript graph = Play.Game(config, fantom: 1);
         Play.Until(() => TurnText.EndsWith("Fantom"));
         // The fantom starts where no detective can reach it in one move.
-        GameNodeScript start = graph.Nodes.First(stop => !Held(graph).Contains(stop.ID)
-            && !stop.AllConnected().Any(other => Held(graph).Contains(other.ID)) && stop.AllConnectedToTransport(Transport.Cab).Count > 0);
+        HashSet<int> held = Play.Held(graph);
+        GameNodeScript start = graph.Nodes.First(stop => !held.Contains(stop.ID)
+            && !stop.AllConnected().Any(other => held.Contains(other.ID)) && stop.AllConnectedToTransport(Transport.Cab).Count > 0);
         Play.Do($"click {start.ID}");
         Play.Until(() => TurnText == "Kolo: 2, Fantom se ukáže\nHraje: Fantom");
-        GameNodeScript next = start.AllConnectedToTransport(Transport.Cab).First(stop => !Held(graph).Contains(stop.ID));
+        held = Play.Held(graph);
+        GameNodeScript next = start.AllConnectedToTransport(Transport.Cab).First(stop => !held.Contains(stop.ID));
         Play.Do($"click {next.ID}");
         Play.Until(() => !TurnText.EndsWith("Fantom"));
 
@@ -181,11 +183,6 @@ public class ScenesTests
         Assert.Equal(Color.white, Object.FindObjectsOfType<TextMeshProUGUI>().Single(text => text.gameObject.name == "Kolo" && text.text == "3").color);
         Play.Do("press Historie");
         Assert.Empty(Object.FindObjectsOfType<HistoryItemScript>());
-    }
-
-    private static HashSet<int> Held(GameGraphScript graph)
-    {
-        return Enumerable.Range(1, 5).Select(i => graph.Nodes.FirstOrDefault(stop => stop.Position.Equals(Play.Figure($"{i}")))?.ID ?? 0).ToHashSet();
     }
 
     [Fact]

@@ -14,14 +14,12 @@ namespace UnityEngine.SceneManagement
         private static Scene active;
 
         /// <summary>
-        /// Starts the engine afresh with these scenes and loads the first one.
+        /// Starts the engine afresh with these scenes: the next frame unloads what is loaded and
+        /// loads the first one. Continuations of the earlier scenes' async code are never run.
         /// </summary>
         public static void Register(params Action[] builders)
         {
             scenes = builders;
-            PlayerLoop.objects.Clear();
-            PlayerLoop.coroutines.Clear();
-            InputSystem.InputSystem.enabledActions.Clear();
             PlayerLoop.context = new PlayerLoop.MainThreadContext();
             Application.quitting = false;
             pending = 0;
