@@ -13,6 +13,7 @@ public class CameraController : MonoBehaviour
 
     private InputAction moveAction;
     private InputAction zoomAction;
+    private CameraControls cameraControlsAsset;
 
     public void LoadConfig(Config.CameraConfig config)
     {
@@ -33,12 +34,12 @@ public class CameraController : MonoBehaviour
 
 
     /// <summary>
-    /// A new controls asset is made on every enable; FindAction with true throws if "Move" or
-    /// "Zoom" is missing.
+    /// The controls asset is made on the first enable and kept for later ones; FindAction with true
+    /// throws if "Move" or "Zoom" is missing.
     /// </summary>
     private void OnEnable()
     {
-        CameraControls cameraControlsAsset = new CameraControls();
+        cameraControlsAsset ??= new CameraControls();
 
         moveAction = cameraControlsAsset.FindAction("Move", true);
         zoomAction = cameraControlsAsset.FindAction("Zoom", true);

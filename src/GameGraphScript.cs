@@ -219,10 +219,9 @@ public class GameGraphScript : MonoBehaviour, IMap<GameNodeScript>
                 {
                     foreach (var node in current.AllConnectedToTransport(trans))
                     {
-                        // Reaching the target is accepted before the taken and ticket checks, so
-                        // the target may be taken, and the last step needs only a key for its
-                        // transport.
-                        if (node.ID == to)
+                        // Reaching the target is accepted before the taken check, so the target
+                        // may be taken; the last step still needs a ticket for its transport.
+                        if (node.ID == to && pathTokens[trans] > 0)
                         {
                             var newPath = new List<Move>(path);
                             newPath.Add(new Move(node.ID, trans));
@@ -255,10 +254,10 @@ public class GameGraphScript : MonoBehaviour, IMap<GameNodeScript>
             return res;
         }
         
-        // With no route, one random neighbour is chosen instead. With no neighbours, a
-        // standing-still pair is returned, so every result has at least two moves.
+        // With no route, one random neighbour reachable with a ticket is chosen instead. With no
+        // such neighbour, a standing-still pair is returned, so every result has at least two moves.
         GameNodeScript start = GetNodeByID(from);
-        var possibleDestinations = start.AllConnected();
+        var possibleDestinations = start.AllConnectedToUsingTransports(tokens.Where(pair => pair.Value > 0).Select(pair => pair.Key).ToHashSet());
         if (possibleDestinations.Count == 0)
         {
             var lastResort = new List<Move>();
@@ -269,9 +268,8 @@ public class GameGraphScript : MonoBehaviour, IMap<GameNodeScript>
 
         GameNodeScript randomDestination =
             possibleDestinations.ToList()[UnityEngine.Random.Range(0, possibleDestinations.Count)];
-        // Only transports whose ticket key exists are kept, whatever the count. If none are left,
-        // transports[0] throws.
-        var transports = start.TransportsBetweenNodes(randomDestination.ID).Where(tr => tokens.ContainsKey(tr)).ToList();
+        // Only transports with tickets left are kept; the destination was chosen so one is.
+        var transports = start.TransportsBetweenNodes(randomDestination.ID).Where(tr => tokens.TryGetValue(tr, out var count) && count > 0).ToList();
         
         var finalRes = new List<Move>();
         finalRes.Add(new Move(from));

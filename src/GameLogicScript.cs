@@ -308,7 +308,7 @@ public class GameLogicScript : MonoBehaviour
             if (IsFantomTurn())
                 FantomHistoryManager.UpdateTurn(TurnCounter, move.Tr, move.NewPosition);
 
-            logger.LogTurn(TurnCounter, IsFantomTurn() ? $"Fantom moved {lastPosForLogger}->{move.NewPosition} using {move.Tr}" : $"Detective {index} moved {lastPosForLogger}->{move.NewPosition} using {move.Tr}");
+            logger.LogTurn(TurnCounter, IsFantomTurn() ? $"Fantom moved {lastPosForLogger}->{move.NewPosition} using {move.Tr}" : $"Detective {index+1} moved {lastPosForLogger}->{move.NewPosition} using {move.Tr}");
 
             await updating;
             // The index advances only after updating finishes, otherwise the update would hit the
@@ -459,9 +459,9 @@ public class GameLogicScript : MonoBehaviour
     {
         // Detectives win when the fantom, once placed, shares a node with any detective.
         bool detectivesWin = FantomPosition != invalidPosition && GetDetectivesHash().Contains(FantomPosition);
-        // The fantom wins only once TurnCounter goes past numberOfTurns; with 24 turns that is
-        // turn 25.
-        fantomWon = TurnCounter > numberOfTurns;
+        // The fantom wins only once TurnCounter goes past numberOfTurns, with 24 turns that is
+        // turn 25, and only when it was not caught on that move.
+        fantomWon = !detectivesWin && TurnCounter > numberOfTurns;
         bool fantomWin = fantomWon;
         if (detectivesWin || fantomWin)
             return true;

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -19,8 +20,8 @@ public struct NodeDataHolder
     {
         float x, y;
         bool sucX, sucY;
-        sucX = float.TryParse(Position.x, out x);
-        sucY = float.TryParse(Position.y, out y);
+        sucX = float.TryParse(Position.x, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x);
+        sucY = float.TryParse(Position.y, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out y);
 
         // Both coordinates must parse, otherwise the node falls back to (0,0,0).
         if (sucX && sucY)

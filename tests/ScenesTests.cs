@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using TMPro;
@@ -73,7 +74,10 @@ public class ScenesTests
     public void ASavedMapLoadsBackWithTheSameStopsAndLinks()
     {
         GameGraphScript graph = Play.Game(Play.Fast(), detectives: 1);
+        // Saved where a comma is the decimal sign, loaded here.
+        CultureInfo.CurrentCulture = new CultureInfo("cs-CZ");
         string saved = NodeConverter.ListToJson(graph.Nodes);
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         string[] before = Play.Look().Split('\n').Where(line => line.StartsWith("stop ") || line.StartsWith("link ")).Order().ToArray();
 
         Play.Game(Play.Fast(), detectives: 1, savedMap: saved);
@@ -101,6 +105,39 @@ public class ScenesTests
         string log = File.ReadAllText(Directory.GetFiles(Play.Assets + "/Logs").Except(logs).Single());
         Assert.Contains("Turn 1: Fantom moved 0->", log);
         Assert.Contains("Game over", log);
+    }
+
+    /// <summary>
+    /// Detective 5 catches the human fantom on the move that ends the last round: the detectives win.
+    /// </summary>
+    [Fact]
+    public void ACatchOnTheLastMoveIsTheDetectivesWin()
+    {
+        Config config = Play.Fast();
+        config.game.numberOfTurns = 1;
+        GameGraphScript graph = Play.Game(config, fantom: 1, detectives: 1);
+        // Five pairs of stops linked by cab: a detective's start and move; the last move is onto the fantom.
+        List<int> used = new();
+        List<(int start, int next)> pairs = new();
+        foreach (GameNodeScript stop in graph.Nodes.Where(stop => pairs.Count < 5 && !used.Contains(stop.ID)))
+        {
+            GameNodeScript next = stop.AllConnectedToTransport(Transport.Cab).FirstOrDefault(other => !used.Contains(other.ID));
+            if (next == null)
+                continue;
+            used.AddRange(new[] { stop.ID, next.ID });
+            pairs.Add((stop.ID, next.ID));
+        }
+
+        string[] turns = { "Detektiv 1", "Detektiv 2", "Detektiv 3", "Detektiv 4", "Detektiv 5", "Fantom" };
+        int[] clicks = pairs.Select(pair => pair.start).Append(pairs[4].next).Concat(pairs.Select(pair => pair.next)).ToArray();
+        for (int i = 0; i < clicks.Length; i++)
+        {
+            Play.Until(() => TurnText.EndsWith(turns[i % 6]));
+            Play.Do($"click {clicks[i]}");
+        }
+
+        Play.Until(Play.GameOver);
+        Assert.Equal("Detektivové vyhráli!", Play.Text("Winner"));
     }
 
     [Fact]
