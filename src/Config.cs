@@ -69,7 +69,7 @@ public struct Config
     {
         if (!File.Exists(file))
         {
-            SeeStructure(file);
+            SaveBasicConfig(file);
         }
         return LoadConfig(file);
     }
@@ -77,7 +77,7 @@ public struct Config
     /// <summary>
     /// Overwrites the file with the default config.
     /// </summary>
-    public static void SeeStructure(string filePath)
+    public static void SaveBasicConfig(string filePath)
     {
         string json = JsonUtility.ToJson(BasicConfig());
         File.WriteAllText(filePath, json);

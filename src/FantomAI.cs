@@ -121,7 +121,7 @@ public class FantomAI : IFantom
 
             foreach (GameNodeScript connectedNode in connectedNodes[transport])
             {
-                int newLen = await MaxLenghtFromDetectives(connectedNode.ID);
+                int newLen = await DistanceToNearestDetective(connectedNode.ID);
                 // The first candidate is always taken because bestTr is still Nothing. After that,
                 // ties go to the later candidate: distances 2, 3, 3 select the second node with
                 // distance 3. If no transport has tickets, the move stays on currentNode with
@@ -148,7 +148,7 @@ public class FantomAI : IFantom
     /// count to the nearest detective, 0 if pos holds one, and int.MaxValue if none is reachable.
     /// Every Pos is 0 until OpponentMove assigns it.
     /// </summary>
-    private async Task<int> MaxLenghtFromDetectives(int pos)
+    private async Task<int> DistanceToNearestDetective(int pos)
     {
         return await Task.Run(() =>
         {

@@ -97,9 +97,9 @@ public class SimpleGraphGenerator : MonoBehaviour, IGraphGenerator
             foreach (var entry in nodes[i].ConnectedTo.Dict)
             {
                 HashSet<GameNodeScript> ConnectedSet = new();
-                foreach (var Cons in entry.Values)
+                foreach (var connectedID in entry.Values)
                 {
-                    ConnectedSet.Add(Nodes[Cons - 1]);
+                    ConnectedSet.Add(Nodes[connectedID - 1]);
                 }
                 Nodes[i].ConnectedNodes[(Transport)entry.Key] = ConnectedSet;
             }
