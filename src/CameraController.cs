@@ -28,7 +28,7 @@ public class CameraController : MonoBehaviour
     /// </summary>
     public void SetCameraPositionAndSize()
     {
-        transform.position = new Vector3(40, 15, transform.position[2]);
+        transform.position = new Vector3(40, 15, transform.position.z);
         Camera.main.orthographicSize = 70f;
     }
 

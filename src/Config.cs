@@ -16,7 +16,7 @@ public struct Config
     /// </summary>
     public static Config BasicConfig()
     {
-        var conf = new Config
+        return new Config
         {
             graph = new GraphConfig
             {
@@ -54,7 +54,6 @@ public struct Config
                 log = false
             }
         };
-        return conf;
     }
 
     public static Config LoadConfig(string file)

@@ -102,9 +102,7 @@ public class DetectiveAI : IDetectives
         // remove 1 token of the transport at new position
         if (move.ContainsTransport())
         {
-            Dictionary<Transport, int> currTr = CurrentTransports;
-            Transport transport = move.Tr;
-            currTr[transport]--;
+            CurrentTransports[move.Tr]--;
         }
 
         // change the current detective
@@ -157,9 +155,7 @@ public class DetectiveAI : IDetectives
         Transport t = ChooseTransport(transports);
 
         // return the move
-        Move res = new(path[1].NewPosition, t);
-        
-        return res;
+        return new Move(path[1].NewPosition, t);
     }
 
     /// <summary>

@@ -86,8 +86,7 @@ public class FantomAI : IFantom
     {
         for (int i = 0; i < detectives.Length; i++)
         {
-            Dictionary<Transport, int> tmpDict = new Dictionary<Transport, int>(transports);
-            detectives[i].TokensLeft = tmpDict;
+            detectives[i].TokensLeft = new Dictionary<Transport, int>(transports);
         }
     }
 
@@ -126,7 +125,7 @@ public class FantomAI : IFantom
                 // ties go to the later candidate: distances 2, 3, 3 select the second node with
                 // distance 3. If no transport has tickets, the move stays on currentNode with
                 // Transport.Nothing.
-                if ((newLen >= maxLen) | (bestTr == Transport.Nothing))
+                if (newLen >= maxLen || bestTr == Transport.Nothing)
                 {
                     bestID = connectedNode.ID;
                     bestTr = transport;

@@ -33,7 +33,6 @@ public class FantomHistoryManagerScript : MonoBehaviour
     /// </summary>
     public void PrepareTurns(HashSet<int> turnsVisible, int count)
     {
-        RectTransform rt = historyObject.GetComponent<RectTransform>();
         float height = 80;
         float divider = 2;
         visibleTurns = turnsVisible;

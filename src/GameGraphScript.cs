@@ -46,20 +46,17 @@ public class GameGraphScript : MonoBehaviour, IMap<GameNodeScript>
     public async Task GenerateGraph()
     {
         Debug.Log($"Gnerating graph in Thread: {Thread.CurrentThread.ManagedThreadId}");
-        List<GameNodeScript> newNodeList;
         if (!MapDataHolder.mapSelected)
         {
             Debug.Log("Creating new map");
-            newNodeList = await GraphGenerator.GenerateNodesAsync();
-            Nodes = newNodeList;
+            Nodes = await GraphGenerator.GenerateNodesAsync();
         }
         else
         {
             Debug.Log("From already existing");
             // The JSON is parsed on a worker thread; node creation is awaited afterwards.
             NodeConverter.DataWrapper data = await Task.Run(() => NodeConverter.JsonToListAsync(MapDataHolder.jsonData));
-            newNodeList = await GraphGenerator.GenerateNodesFromExistingAsync(data.data);
-            Nodes = newNodeList;
+            Nodes = await GraphGenerator.GenerateNodesFromExistingAsync(data.data);
         }
         
         
@@ -273,7 +270,7 @@ public class GameGraphScript : MonoBehaviour, IMap<GameNodeScript>
         
         var finalRes = new List<Move>();
         finalRes.Add(new Move(from));
-        finalRes.Add(new Move(randomDestination.ID, (Transport) transports[0]));
+        finalRes.Add(new Move(randomDestination.ID, transports[0]));
         return finalRes;
     }
 }

@@ -107,7 +107,7 @@ public class GameLogicScript : MonoBehaviour
         else
             logger = new EmptyLogger();
 
-        statsTracker = new StatsTracker(FilePathManager.GetPath() + $"/Stats/stats.json");
+        statsTracker = new StatsTracker(FilePathManager.GetPath() + "/Stats/stats.json");
         statsTracker.LoadStats();
         
         GameGraph.LogicNodeClickCaller = NodeClicked;
@@ -269,7 +269,7 @@ public class GameLogicScript : MonoBehaviour
 
             Move move = moveTask.Result;
             //If it is a real player and they could play, we need to set it on our end, because the real players do not know the selected transport
-            if ((PlayerIsReal(currentPlayer) & currentPlayerCanPlay))
+            if (PlayerIsReal(currentPlayer) && currentPlayerCanPlay)
                 move.Tr = SelectedTransport;
 
             //When the player can have trouble figuring out fantom's move we substitute their move for a random one
@@ -368,7 +368,7 @@ public class GameLogicScript : MonoBehaviour
         if (possibleMoves is null || possibleMoves.Count == 0)
             return new Move(CurrentPosition);
 
-        return new Move(possibleMoves[(UnityEngine.Random.Range(0, possibleMoves.Count))], tr.Value);
+        return new Move(possibleMoves[UnityEngine.Random.Range(0, possibleMoves.Count)], tr.Value);
     }
 
     /// <summary>
@@ -462,8 +462,7 @@ public class GameLogicScript : MonoBehaviour
         // The fantom wins only once TurnCounter goes past numberOfTurns, with 24 turns that is
         // turn 25, and only when it was not caught on that move.
         fantomWon = !detectivesWin && TurnCounter > numberOfTurns;
-        bool fantomWin = fantomWon;
-        if (detectivesWin || fantomWin)
+        if (detectivesWin || fantomWon)
             return true;
         return false;
     }
@@ -534,7 +533,7 @@ public class GameLogicScript : MonoBehaviour
         // This tests the position of whoever is on turn, not the from argument; the two are the
         // same at every call shown.
         if (CurrentPosition == invalidPosition)
-            if (taken is null || (taken != null && !taken.Contains(move.NewPosition)))
+            if (taken is null || !taken.Contains(move.NewPosition))
                 return true;
             else
                 return false;

@@ -52,8 +52,7 @@ public class GameNodeScript : MonoBehaviour, INode
         ChildSpriteRenderer.transform.localScale = scale; // Adjust as needed
 
         var text = GetComponentInChildren<TextMeshPro>();
-        var pos = gameObject.transform.position;
-        text.transform.position = new Vector3(pos.x, pos.y, pos.z);
+        text.transform.position = transform.position;
         text.transform.localScale = scale;
     }
 

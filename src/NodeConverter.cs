@@ -63,14 +63,12 @@ public class NodeConverter
             connectedTo.Dict.Add(pair);
         }
 
-        var dataHolder = new NodeDataHolder
+        return new NodeDataHolder
         {
             Transports = node.Transports.ToList(),
             Position = node.Position.ToStringPosition(),
             ConnectedTo = connectedTo
         };
-
-        return dataHolder;
     }
 
     /// <summary>
@@ -83,9 +81,7 @@ public class NodeConverter
         {
             list.Add(NodeToData(node));
         }
-        var wrapper = new DataWrapper { data = list};
-
-        return JsonUtility.ToJson(wrapper);
+        return JsonUtility.ToJson(new DataWrapper { data = list});
     }
 
     /// <summary>

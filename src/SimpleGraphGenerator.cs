@@ -62,8 +62,7 @@ public class SimpleGraphGenerator : MonoBehaviour, IGraphGenerator
                 // lookup.
                 instNode.SetId(++ID);
                 instNode.SetPos(realPos);
-                var transports = ChooseTransports();
-                instNode.Transports = transports;
+                instNode.Transports = ChooseTransports();
                 AllNodes[i, j] = instNode;
                 Nodes.Add(instNode);
             }

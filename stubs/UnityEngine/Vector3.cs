@@ -1,5 +1,4 @@
 // Stands in for the Unity engine: a 3D vector.
-using System;
 
 namespace UnityEngine
 {
@@ -15,14 +14,6 @@ namespace UnityEngine
             this.y = y;
             this.z = z;
         }
-
-        public float this[int index] => index switch
-        {
-            0 => x,
-            1 => y,
-            2 => z,
-            _ => throw new IndexOutOfRangeException()
-        };
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
 
