@@ -67,7 +67,7 @@ public class FantomAI : IFantom
 
     private void InitDetectives()
     {
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < detectives.Length; i++)
         {
             detectives[i] = new Detective();
         }

@@ -27,7 +27,7 @@ public class GameLogicScript : MonoBehaviour
     private IDetectives DetectivesPlayer;
     public Dictionary<Transport, int> FantomTokens { get; private set; }
     public List<Dictionary<Transport, int>> DetectivesTokens { get; private set; }
-    private Transport SelectedTransport = 0;
+    private Transport SelectedTransport = Transport.Cab;
     private Dictionary<Transport, int> fantomFullTokens;
     private int FantomPosition;
     private Dictionary<Transport, int> detectiveFullTokens;
