@@ -254,7 +254,8 @@ public class GameGraphScript : MonoBehaviour, IMap<GameNodeScript>
         // With no route, one random neighbour reachable with a ticket is chosen instead. With no
         // such neighbour, a standing-still pair is returned, so every result has at least two moves.
         GameNodeScript start = GetNodeByID(from);
-        var possibleDestinations = start.AllConnectedToUsingTransports(tokens.Where(pair => pair.Value > 0).Select(pair => pair.Key).ToHashSet());
+        var usableTransports = tokens.Where(pair => pair.Value > 0).Select(pair => pair.Key).ToHashSet();
+        var possibleDestinations = start.AllConnectedToUsingTransports(usableTransports);
         if (possibleDestinations.Count == 0)
         {
             var lastResort = new List<Move>();
@@ -266,7 +267,7 @@ public class GameGraphScript : MonoBehaviour, IMap<GameNodeScript>
         GameNodeScript randomDestination =
             possibleDestinations.ToList()[UnityEngine.Random.Range(0, possibleDestinations.Count)];
         // Only transports with tickets left are kept; the destination was chosen so one is.
-        var transports = start.TransportsBetweenNodes(randomDestination.ID).Where(tr => tokens.TryGetValue(tr, out var count) && count > 0).ToList();
+        var transports = start.TransportsBetweenNodes(randomDestination.ID).Where(usableTransports.Contains).ToList();
         
         var finalRes = new List<Move>();
         finalRes.Add(new Move(from));
